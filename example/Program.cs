@@ -10,13 +10,13 @@ public static class Program {
 	public static readonly string[] Scenes = { null, "HomeScreen", "LevelScreen1", "Level1", "Level2", "Level3" };
 
 	public static void Main(string[] args) {
-		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Start(args.Length > 0 ? args[0] : "LevelScreen1");
 		string line;
 		while ((line = Console.ReadLine()) != null) Run(line);
 	}
 
 	public static void Start(string scene) {
+		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Engine.Load = Load;
 		int index;
 		Load(int.TryParse(scene, out index) ? (object)index : scene);

@@ -57,7 +57,7 @@ public class LevelScreenScript1 : MonoBehaviour {
 	public void LevelSelect(int LevelNumber)
 	{
 		LastLevel=currntLevel;
-		// Level scenes are assumed to start at build index 2, so card 0 loads scene 2.
+		// Card i's button passes i+1 and level scenes start at build index 3, so card 0 loads scene 3.
 		StartCoroutine(GoToLevel(LevelNumber+2));
 	}
 	public void NextButton()
