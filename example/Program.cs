@@ -137,8 +137,10 @@ public static class Program {
 			string[] p = w[1].Split('.');
 			MonoBehaviour script = Engine.objects.SelectMany(o => o.components).OfType<MonoBehaviour>().FirstOrDefault(b => b.GetType().Name == p[0]);
 			System.Reflection.MethodInfo method = script == null ? null : script.GetType().GetMethod(p[1]);
-			if (method == null) { Console.WriteLine("no script method " + w[1]); return; }
-			method.Invoke(script, w.Length > 2 ? new object[] { int.Parse(w[2]) } : null);
+			int n;
+			object[] arguments = w.Length > 2 && int.TryParse(w[2], out n) ? new object[] { n } : null;
+			if (method == null || method.GetParameters().Length != (arguments == null ? 0 : 1)) { Console.WriteLine("no script method " + string.Join(" ", w.Skip(1))); return; }
+			method.Invoke(script, arguments);
 			Engine.Frame();
 		} else if (w[0] == "key" && w.Length == 2) {
 			KeyCode key;
