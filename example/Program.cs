@@ -104,7 +104,7 @@ public static class Program {
 	}
 
 	static Vector3? Point(string name) {
-		GameObject o = Engine.objects.FirstOrDefault(g => g.activeSelf && g.name == name);
+		GameObject o = GameObject.Find(name);
 		if (o == null) Console.WriteLine("no object " + name);
 		return o == null ? (Vector3?)null : o.transform.position;
 	}
@@ -118,12 +118,9 @@ public static class Program {
 	public static void Run(string line) {
 		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (w.Length == 0) return;
-		float x, y;
-		if (w[0] == "tap" && w.Length == 3 && float.TryParse(w[1], out x) && float.TryParse(w[2], out y)) {
-			Mouse(new Vector3(x, y, 0), true, false);
-			Mouse(new Vector3(x, y, 0), false, true);
-		} else if (w[0] == "tap" && w.Length == 2) {
-			Vector3? at = Point(w[1]);
+		float x = 0, y = 0;
+		if (w[0] == "tap" && (w.Length == 2 || w.Length == 3 && float.TryParse(w[1], out x) && float.TryParse(w[2], out y))) {
+			Vector3? at = w.Length == 3 ? new Vector3(x, y, 0) : Point(w[1]);
 			if (at == null) return;
 			Mouse(at.Value, true, false);
 			Mouse(at.Value, false, true);

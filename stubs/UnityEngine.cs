@@ -109,8 +109,7 @@ namespace UnityEngine {
 		internal List<Coroutine> coroutines = new List<Coroutine>();
 		public Coroutine StartCoroutine(IEnumerator routine) {
 			Coroutine c = new Coroutine { routine = routine };
-			coroutines.Add(c);
-			c.Step();
+			if (c.Step()) coroutines.Add(c);
 			return c;
 		}
 		internal void Call(string method) {
@@ -122,12 +121,12 @@ namespace UnityEngine {
 		internal IEnumerator routine;
 		internal double resumeAt;
 		internal int frame;
-		internal bool done;
-		internal void Step() {
+		internal bool Step() {
 			frame = Engine.frame;
-			if (!routine.MoveNext()) { done = true; return; }
+			if (!routine.MoveNext()) return false;
 			WaitForSeconds wait = routine.Current as WaitForSeconds;
 			resumeAt = Engine.time + (wait == null ? 0 : wait.seconds) - 1e-6;
+			return true;
 		}
 	}
 
@@ -160,7 +159,7 @@ namespace UnityEngine {
 			foreach (MonoBehaviour b in Live().Where(b => b.started && b.enabled && b.gameObject.activeSelf)) b.Call("Update");
 			foreach (MonoBehaviour b in Live())
 				foreach (Coroutine c in b.coroutines.ToList())
-					if (!c.done && c.frame < frame && time >= c.resumeAt && b.gameObject.activeSelf) c.Step();
+					if (c.frame < frame && time >= c.resumeAt && b.gameObject.activeSelf && !c.Step()) b.coroutines.Remove(c);
 			DG.Tweening.ShortcutExtensions.Step(Time.deltaTime);
 			Input.mouseDown = Input.mouseUp = false;
 			Input.key = KeyCode.None;
