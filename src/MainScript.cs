@@ -55,7 +55,8 @@ public class MainScript : MonoBehaviour {
 		// timer1 = 1.22 and drains 1/120 per second, so the displayed time = floor(timer1*100)
 		// starts at 122 and counts down about 0.83 per second, reaching 0 after roughly 146
 		// seconds.
-		timer1 -= 0.00833333333f * Time.deltaTime;
+		if(!isGameOver)
+			timer1 -= 0.00833333333f * Time.deltaTime;
 		time = Mathf.FloorToInt(timer1 * 100);
 		Timer.text="Time "+"\n \n"+time;
 		
@@ -213,7 +214,7 @@ public class MainScript : MonoBehaviour {
 			BlackBg.SetActive(true);
 			script.SetActive(true);
 			
-			// Freezes MainScript input and the timer fail check once the suspect stage takes over.
+			// Freezes MainScript input and the timer once the suspect stage takes over.
 			isGameOver=true;
 		}
 		

@@ -113,6 +113,7 @@ public class JobTests {
 		Assert.Single(shown.Split('\n'), line => line == "interstitial shows");
 		Assert.True(Object("BgPanel").activeSelf && Object("caseFailDialog").activeSelf);
 		Assert.True(Object("Object1").activeSelf);
+		Assert.Equal("Time \n \n0", Object("Timernew").GetComponent<TextMesh>().text);
 	}
 
 	[Fact]
