@@ -216,7 +216,7 @@ public class Script1 : MonoBehaviour {
 		SoundManager.instanse.PlayButtonSound(SoundClips.instanse.buttonClick2);
 		Debug.Log("please Rate US");
 		
-		AndroidRateUsPopUp notification = AndroidRateUsPopUp.Create("Rate Us", message, rateUrl);
+		AndroidRateUsPopUp.Create("Rate Us", message, rateUrl);
 		
 	}
 	
