@@ -35,14 +35,14 @@ public class LevelScreenScript1 : MonoBehaviour {
 		
 		if(currntLevel==0)	
 		{
-			PrvButton1.GetComponent<SpriteRenderer>().color=new Color(1,1,1,(0.5f));
+			PrvButton1.GetComponent<SpriteRenderer>().color=lessAlphaColor;
 			PrvButton1.GetComponent<Collider>().enabled=false;
 			Debug.Log("next dissable");
 		}
 		// Checked separately from the first-card case, so a one-card list greys out both buttons.
 		if(currntLevel==Levels.Length-1)	
 		{
-			NextButton1.GetComponent<SpriteRenderer>().color=new Color(1,1,1,(0.5f));
+			NextButton1.GetComponent<SpriteRenderer>().color=lessAlphaColor;
 			NextButton1.GetComponent<Collider>().enabled=false;
 			Debug.Log("next dissable");
 		}
@@ -84,17 +84,17 @@ public class LevelScreenScript1 : MonoBehaviour {
 			// on the last one.
 			if(currntLevel==Levels.Length-2)	
 			{
-				NextButton1.GetComponent<SpriteRenderer>().color=new Color(1,1,1,(0.5f));
+				NextButton1.GetComponent<SpriteRenderer>().color=lessAlphaColor;
 				NextButton1.GetComponent<Collider>().enabled=false;
 				Debug.Log("next dissable");
 			}
 			else
 			{
-				NextButton1.GetComponent<SpriteRenderer>().color=new Color(1,1,1,(1));
+				NextButton1.GetComponent<SpriteRenderer>().color=OrignalColor;
 				NextButton1.GetComponent<Collider>().enabled=true;
 			}
 			
-			PrvButton1.GetComponent<SpriteRenderer>().color=new Color(1,1,1,(1));
+			PrvButton1.GetComponent<SpriteRenderer>().color=OrignalColor;
 			PrvButton1.GetComponent<Collider>().enabled=true;
 			
 			if(currntLevel<Levels.Length-1)
@@ -120,17 +120,17 @@ public class LevelScreenScript1 : MonoBehaviour {
 			
 			// Tested before the decrement: from card 1 this step lands on card 0.
 			if(currntLevel==1)	{
-				PrvButton1.GetComponent<SpriteRenderer>().color=new Color(1,1,1,(0.5f));
+				PrvButton1.GetComponent<SpriteRenderer>().color=lessAlphaColor;
 				PrvButton1.GetComponent<Collider>().enabled=false;
 				Debug.Log("next dissable");
 			}
 			else
 			{
-				PrvButton1.GetComponent<SpriteRenderer>().color=new Color(1,1,1,(1));
+				PrvButton1.GetComponent<SpriteRenderer>().color=OrignalColor;
 				PrvButton1.GetComponent<Collider>().enabled=true;
 			}
 			
-			NextButton1.GetComponent<SpriteRenderer>().color=new Color(1,1,1,(1));
+			NextButton1.GetComponent<SpriteRenderer>().color=OrignalColor;
 			NextButton1.GetComponent<Collider>().enabled=true;
 			
 			if(currntLevel>0)
