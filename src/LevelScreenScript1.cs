@@ -13,8 +13,8 @@ public class LevelScreenScript1 : MonoBehaviour {
 	public int currntLevel;
 	public Transform LevelParent;
 	Color lessAlphaColor=new Color(1,1,1,0.5f);
-	Color OrignalColor=new Color(1,1,1,1);
-	private bool InputX;
+	Color OriginalColor=new Color(1,1,1,1);
+	private bool isInputOn;
 	/// <summary>
 	/// Static so the focused card survives scene reloads; Start restores it when the player returns
 	/// from a level.
@@ -24,10 +24,10 @@ public class LevelScreenScript1 : MonoBehaviour {
 	public GameObject PrvButton1;
 	
 	void Start () {
-		InputX=true;
+		isInputOn=true;
 		Levels[LastLevel].transform.localScale=new Vector3(1.5f,1.5f,1);
 		Levels[LastLevel].GetComponent<Collider>().enabled=true;
-		Levels[LastLevel].GetComponent<SpriteRenderer>().color=OrignalColor;
+		Levels[LastLevel].GetComponent<SpriteRenderer>().color=OriginalColor;
 		currntLevel=LastLevel;
 		// Cards are spaced 8 world units apart, so card N is centred by shifting the parent to
 		// -8*N (card 3 -> x = -24).
@@ -62,21 +62,21 @@ public class LevelScreenScript1 : MonoBehaviour {
 	}
 	public void NextButton()
 	{
-		if(InputX)
+		if(isInputOn)
 			StartCoroutine(ButtonManager(1));
 	}
 	public void PrvButton()
 	{
-		if(InputX)
+		if(isInputOn)
 			StartCoroutine(ButtonManager(2));
 	}
 	/// <summary>
-	/// index 1 steps forward, index 2 steps back. InputX stays false until the tween settles, so
+	/// index 1 steps forward, index 2 steps back. isInputOn stays false until the tween settles, so
 	/// repeated taps can't start overlapping moves.
 	/// </summary>
 	IEnumerator ButtonManager(int index)
 	{
-		InputX=false;
+		isInputOn=false;
 		SoundManager.instanse.PlayButtonSound(SoundClips.instanse.buttonClick2);
 		if(index==1)
 		{
@@ -90,11 +90,11 @@ public class LevelScreenScript1 : MonoBehaviour {
 			}
 			else
 			{
-				NextButton1.GetComponent<SpriteRenderer>().color=OrignalColor;
+				NextButton1.GetComponent<SpriteRenderer>().color=OriginalColor;
 				NextButton1.GetComponent<Collider>().enabled=true;
 			}
 			
-			PrvButton1.GetComponent<SpriteRenderer>().color=OrignalColor;
+			PrvButton1.GetComponent<SpriteRenderer>().color=OriginalColor;
 			PrvButton1.GetComponent<Collider>().enabled=true;
 			
 			if(currntLevel<Levels.Length-1)
@@ -102,12 +102,12 @@ public class LevelScreenScript1 : MonoBehaviour {
 				Levels[currntLevel].transform.DOScale(Vector3.one, LevelMoveSpeed);
 				Levels[currntLevel].GetComponent<Collider>().enabled=false;
 				Levels[currntLevel].GetComponent<SpriteRenderer>().color=lessAlphaColor;
-				// Offset is taken from the current position, so the parent must be at rest (InputX
+				// Offset is taken from the current position, so the parent must be at rest (isInputOn
 				// guards this) or the spacing drifts.
 				LevelParent.DOMoveX((LevelParent.position.x-8f), LevelMoveSpeed);
 				currntLevel=currntLevel+1;
 				Levels[currntLevel].transform.DOScale(new Vector3(1.5f,1.5f,1), LevelMoveSpeed);
-				Levels[currntLevel].GetComponent<SpriteRenderer>().color=OrignalColor;
+				Levels[currntLevel].GetComponent<SpriteRenderer>().color=OriginalColor;
 				// The new card's collider is enabled only after the move plus 0.1s, so a tap can't
 				// select it mid-slide.
 				yield return new WaitForSeconds(LevelMoveSpeed+0.1f);
@@ -126,11 +126,11 @@ public class LevelScreenScript1 : MonoBehaviour {
 			}
 			else
 			{
-				PrvButton1.GetComponent<SpriteRenderer>().color=OrignalColor;
+				PrvButton1.GetComponent<SpriteRenderer>().color=OriginalColor;
 				PrvButton1.GetComponent<Collider>().enabled=true;
 			}
 			
-			NextButton1.GetComponent<SpriteRenderer>().color=OrignalColor;
+			NextButton1.GetComponent<SpriteRenderer>().color=OriginalColor;
 			NextButton1.GetComponent<Collider>().enabled=true;
 			
 			if(currntLevel>0)
@@ -141,13 +141,13 @@ public class LevelScreenScript1 : MonoBehaviour {
 				LevelParent.DOMoveX((LevelParent.position.x+8f), LevelMoveSpeed);
 				currntLevel=currntLevel-1;
 				Levels[currntLevel].transform.DOScale(new Vector3(1.5f,1.5f,1), 0.5f);
-				Levels[currntLevel].GetComponent<SpriteRenderer>().color=OrignalColor;
+				Levels[currntLevel].GetComponent<SpriteRenderer>().color=OriginalColor;
 				
 				yield return new WaitForSeconds(LevelMoveSpeed+0.1f);
 				Levels[currntLevel].GetComponent<Collider>().enabled=true;
 			}
 		}
-		InputX=true;
+		isInputOn=true;
 	}
 	public void HomeButton()
 	{
@@ -156,17 +156,17 @@ public class LevelScreenScript1 : MonoBehaviour {
 		
 	}
 	/// <summary>
-	/// The interstitial call comes before the InputX check, so it runs even when a load is already
+	/// The interstitial call comes before the isInputOn check, so it runs even when a load is already
 	/// pending.
 	/// </summary>
 	IEnumerator GoToLevel(int index)
 	{
 		AdMobScript._instanse.ShowIntertitsal();
-		if(InputX) {
-			InputX=false;
+		if(isInputOn) {
+			isInputOn=false;
 			SoundManager.instanse.PlayButtonSound(SoundClips.instanse.buttonClick2);
 			yield return new WaitForSeconds(0.5f);
-			InputX=true;
+			isInputOn=true;
 			Application.LoadLevel(index);
 		}
 		yield return new WaitForSeconds(0);

@@ -49,7 +49,7 @@ public class MainScript : MonoBehaviour {
 	}
 	
 	// Update is called once per frame
-	bool isEfactOn;
+	bool isEffectOn;
 	void Update () {
 		
 		// timer1 = 1.22 and drains 1/120 per second, so the displayed time = floor(timer1*100)
@@ -61,9 +61,9 @@ public class MainScript : MonoBehaviour {
 		Timer.text="Time "+"\n \n"+time;
 		
 		// The flag keeps the warning effect from re-triggering on every frame the display shows 5.
-		if(time==5 && !isEfactOn)
+		if(time==5 && !isEffectOn)
 		{
-			isEfactOn=true;
+			isEffectOn=true;
 			Timer.GetComponent<ScalingScaleOut>().enabled=true;
 			Timer.color=Color.red;
 		}
@@ -91,7 +91,7 @@ public class MainScript : MonoBehaviour {
 					if(hitObjectName.Equals(ObjectToFind[i]))
 					{
 						hit.collider.gameObject.SetActive(false);
-						ObjectClickAnmation(hit.collider.gameObject);
+						ObjectClickAnimation(hit.collider.gameObject);
 					}
 					
 					
@@ -105,7 +105,7 @@ public class MainScript : MonoBehaviour {
 		}
 		timer=timer-Time.deltaTime;
 	}
-	void ObjectClickAnmation(GameObject Hit)
+	void ObjectClickAnimation(GameObject Hit)
 	{
 		ClickParticle.Stop();
 		SoundManager.instanse.PlayButtonSound(SoundClips.instanse.FindObject3);

@@ -17,26 +17,26 @@ public class Script1 : MonoBehaviour {
 	RaycastHit hit;
 	Ray ray;
 	bool isDrag;
-	bool inpuX;
+	bool isInputOn;
 	string HitObjectName;
 	Transform dragObj;
 	Vector3 curPosition;
 	public Transform jail;
 	public GameObject[] SetObject;
 	public Transform caseFailParent;
-	int actieCount;
+	int activeCount;
 	public Transform tranChar1;
 	public Transform tranChar2;
-	Color temecolor;
+	Color tempColor;
 	public GameObject LevelCompliteUi;
 	
 	void Start () {
 		MainButton.transform.DOMoveX(0,0.3f);
-		inpuX=true;
+		isInputOn=true;
 	}
 	
 	void Update () {
-		if(!inpuX)
+		if(!isInputOn)
 			return;
 		if(Input.GetMouseButtonDown(0))
 		{
@@ -56,7 +56,7 @@ public class Script1 : MonoBehaviour {
 		}else if(Input.GetMouseButtonUp(0))
 		{
 			isDrag=false;
-			StartCoroutine(Repostion());
+			StartCoroutine(Reposition());
 		}
 		if(isDrag)
 		{
@@ -69,7 +69,7 @@ public class Script1 : MonoBehaviour {
 			if(Vector3.Distance(dragObj.position,blankObject.transform.position)<1f)
 			{	
 				isDrag=false;
-				inpuX=false;
+				isInputOn=false;
 				
 				ActiveSetObject();
 			}
@@ -89,11 +89,11 @@ public class Script1 : MonoBehaviour {
 				break;
 			}
 		}
-		actieCount++;
+		activeCount++;
 		// Each placement counts once; the fifth one starts the win sequence.
-		if(actieCount==5)
+		if(activeCount==5)
 			StartCoroutine(WinAnimation());
-		inpuX=true;
+		isInputOn=true;
 	}
 	public void MainButtonClick()
 	{
@@ -136,7 +136,7 @@ public class Script1 : MonoBehaviour {
 	
 	IEnumerator ObjectAnimation()
 	{
-		temecolor=TextAnswer.color;
+		tempColor=TextAnswer.color;
 		TextAnswer.transform.localScale=Vector3.zero;
 			
 		TextAnswer.text="Right";
@@ -145,8 +145,8 @@ public class Script1 : MonoBehaviour {
 		// Fades alpha from 1 in 0.1 steps, about 10 frames of 0.05s, before hiding the text.
 		for (float i = 1; i >0; i-=0.1f)
 		{
-			temecolor.a=i;
-			TextAnswer.color=temecolor;
+			tempColor.a=i;
+			TextAnswer.color=tempColor;
 			yield return new WaitForSeconds(0.05f);
 		}
 		TextAnswer.gameObject.SetActive(false);
@@ -166,15 +166,15 @@ public class Script1 : MonoBehaviour {
 			
 	}
 	IEnumerator Wrong()
-	{temecolor=TextAnswer.color;
+	{tempColor=TextAnswer.color;
 		TextAnswer.transform.localScale=Vector3.zero;
 		TextAnswer.text="Wrong";
 		TextAnswer.transform.DOScale(new Vector3(0.14f,0.14f,1f),0.5f);
 		yield return new WaitForSeconds(0.7f);
 		for (float i = 1; i >0; i-=0.1f)
 		{
-			temecolor.a=i;
-			TextAnswer.color=temecolor;
+			tempColor.a=i;
+			TextAnswer.color=tempColor;
 			yield return new WaitForSeconds(0.05f);
 		}
 		
@@ -224,9 +224,9 @@ public class Script1 : MonoBehaviour {
 	/// On release, the dragged item tweens back to its matching slot in posObjects; input stays
 	/// locked for those 0.2s.
 	/// </summary>
-	IEnumerator Repostion()
+	IEnumerator Reposition()
 	{	
-		inpuX=false;
+		isInputOn=false;
 		if(dragObj!=null)
 		for(int i=0;i<posObjects.Length;i++)
 		{
@@ -236,7 +236,7 @@ public class Script1 : MonoBehaviour {
 				yield return new WaitForSeconds(0.2f);
 			}
 
-		}inpuX=true;
+		}isInputOn=true;
 		dragObj=null;
 	}
 	
